@@ -1,0 +1,1 @@
+<%@ Application Inherits="ProductDashboardMVC.MvcApplication" Language="C#" %>
