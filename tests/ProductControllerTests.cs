@@ -18,13 +18,15 @@ namespace ProductDashboardMVC.Tests
         static ProductControllerTests()
         {
             string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data");
+            string ordersFile = Path.Combine(folder, "ordersdata.xml");
+            string salesFile = Path.Combine(folder, "salesdata.xml");
             Directory.CreateDirectory(folder);
             // The first controller loads these two empty lists, so the next one made loads again
             // what this one saves.
-            File.WriteAllText(Path.Combine(folder, "ordersdata.xml"), "<ArrayOfOrder />");
-            File.WriteAllText(Path.Combine(folder, "salesdata.xml"), "<ArrayOfSalesStatus />");
+            File.WriteAllText(ordersFile, "<ArrayOfOrder />");
+            File.WriteAllText(salesFile, "<ArrayOfSalesStatus />");
             ProductController controller = new ProductController();
-            controller.SaveOrdersData(Path.Combine(folder, "ordersdata.xml"), new List<Order>()
+            controller.SaveOrdersData(ordersFile, new List<Order>()
             {
                 NewOrder(3, 1, "Laptop", "Northwind", true, 2),
                 NewOrder(3, 1, "Laptop", "Northwind", false, 1),
@@ -32,7 +34,7 @@ namespace ProductDashboardMVC.Tests
                 NewOrder(3, 2, "Phone", "Fabrikam", true, 8),
                 NewOrder(4, 5, "Laptop", "Northwind", true, 3)
             });
-            controller.SaveSalesData(Path.Combine(folder, "salesdata.xml"), new List<SalesStatus>()
+            controller.SaveSalesData(salesFile, new List<SalesStatus>()
             {
                 new SalesStatus() { Date = new DateTime(2026, 3, 1), Product = "Laptop", Completed = 4, InvalidOrders = 1, InOrder = 2, Returns = 3 },
                 new SalesStatus() { Date = new DateTime(2026, 4, 1), Product = "Phone", Completed = 1 }
