@@ -56,8 +56,7 @@ namespace ProductDashboardMVC.Controllers
                 {
                     orders = model.GetOrders();
                     sales = model.GetSalesStatus(orders);
-                    // Saved only when either file is missing; an existing file is never
-                    // regenerated here.
+                    // Saved when either file is missing, so both files are written anew.
                     SaveOrdersData(_ordersdata, orders);
                     SaveSalesData(_salesdata, sales);
                 }
@@ -289,9 +288,7 @@ namespace ProductDashboardMVC.Controllers
 
         public void SaveOrdersData(string fileName, List<Order> orderList)
         {
-            // OpenWrite does not truncate, so writing over a longer existing file would leave
-            // trailing bytes. It is only called when the file is missing.
-            using (var stream = System.IO.File.OpenWrite(fileName))
+            using (var stream = System.IO.File.Create(fileName))
             {
                 ordersSerializer.Serialize(stream, orderList);
             }
@@ -307,7 +304,7 @@ namespace ProductDashboardMVC.Controllers
         }
         public void SaveSalesData(string fileName, List<SalesStatus> salesList)
         {
-            using (var stream = System.IO.File.OpenWrite(fileName))
+            using (var stream = System.IO.File.Create(fileName))
             {
                 salesStatusSerializer.Serialize(stream, salesList);
             }
