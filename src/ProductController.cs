@@ -29,6 +29,7 @@ namespace ProductDashboardMVC.Controllers
 
         private static List<Order> orders = new List<Order>();
         private static List<SalesStatus> sales = new List<SalesStatus>();
+        private static readonly object dataLock = new object();
 
         public ProductController()
         {
@@ -37,28 +38,32 @@ namespace ProductDashboardMVC.Controllers
             // Reassigned on every request, since MVC builds a new controller per request; the
             // static field holds only the latest instance.
             model = new ModelData();
-            //  If there is already data
-            if (orders.Count > 0 && sales.Count > 0)
+            // First requests may come at once: one at a time fills the lists and writes the files.
+            lock (dataLock)
             {
-                return;
-            }
-            else
-            {
-                //  Check if xml is already saved
-                if (System.IO.File.Exists(_ordersdata) && System.IO.File.Exists(_salesdata))
+                //  If there is already data
+                if (orders.Count > 0 && sales.Count > 0)
                 {
-                    // The stored XML files take priority over generating data, so repeated runs
-                    // show the same orders.
-                    orders = GetOrdersData(_ordersdata);
-                    sales = GetSalesData(_salesdata);
+                    return;
                 }
                 else
                 {
-                    orders = model.GetOrders();
-                    sales = model.GetSalesStatus(orders);
-                    // Saved when either file is missing, so both files are written anew.
-                    SaveOrdersData(_ordersdata, orders);
-                    SaveSalesData(_salesdata, sales);
+                    //  Check if xml is already saved
+                    if (System.IO.File.Exists(_ordersdata) && System.IO.File.Exists(_salesdata))
+                    {
+                        // The stored XML files take priority over generating data, so repeated runs
+                        // show the same orders.
+                        orders = GetOrdersData(_ordersdata);
+                        sales = GetSalesData(_salesdata);
+                    }
+                    else
+                    {
+                        orders = model.GetOrders();
+                        sales = model.GetSalesStatus(orders);
+                        // Saved when either file is missing, so both files are written anew.
+                        SaveOrdersData(_ordersdata, orders);
+                        SaveSalesData(_salesdata, sales);
+                    }
                 }
             }
         }
