@@ -188,9 +188,8 @@ namespace ProductDashboardMVC.Controllers
         {
             get
             {
-                var TotSales = orders.Where(order => order.Product == SelectedProduct
+                return orders.Where(order => order.Product == SelectedProduct
                     && order.Date.Month == SelectedMonth).Select(order => order.Amount * order.Units).Sum();
-                return TotSales;
             }
         }
 
@@ -200,8 +199,7 @@ namespace ProductDashboardMVC.Controllers
             SelectedProduct = SelProduct;
             // Pair of [selected product's revenue, revenue of all products] for the month, used
             // for a share chart.
-            double[] dta = new double[] { SelectedProductSales, TotalSales };
-            return Json(dta, JsonRequestBehavior.AllowGet);
+            return Json(new double[] { SelectedProductSales, TotalSales }, JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult GetOrderStatusRatio(int SelMonth, string SelProduct)
@@ -233,7 +231,6 @@ namespace ProductDashboardMVC.Controllers
         public JsonResult GetSalesRatio(int SelMonth)
         {
             SelectedMonth = SelMonth;
-            double salesPercent = TotalSales;
             var prodSales = orders.Where(order => order.Date.Month == SelectedMonth)
                 .GroupBy(order => order.Product)
                 .Select(grpOrder => new
@@ -261,9 +258,7 @@ namespace ProductDashboardMVC.Controllers
         {
             get
             {
-                var TotSales = orders.Where(order => order.Date.Month == SelectedMonth).Select(order => order.Amount * order.Units).Sum();
-
-                return TotSales;
+                return orders.Where(order => order.Date.Month == SelectedMonth).Select(order => order.Amount * order.Units).Sum();
             }
         }
 
@@ -303,8 +298,7 @@ namespace ProductDashboardMVC.Controllers
         {
             using (var stream = System.IO.File.OpenRead(fileName))
             {
-                var am = (List<Order>)ordersSerializer.Deserialize(stream);
-                return am;
+                return (List<Order>)ordersSerializer.Deserialize(stream);
             }
         }
         public void SaveSalesData(string fileName, List<SalesStatus> salesList)
@@ -319,8 +313,7 @@ namespace ProductDashboardMVC.Controllers
         {
             using (var stream = System.IO.File.OpenRead(fileName))
             {
-                var am = (List<SalesStatus>)salesStatusSerializer.Deserialize(stream);
-                return am;
+                return (List<SalesStatus>)salesStatusSerializer.Deserialize(stream);
             }
         }
 
