@@ -247,7 +247,7 @@ namespace ProductDashboardMVC.Controllers
         {
             get
             {
-                return (double)(SelectedProductSales / TotalSales) * 100;
+                return (SelectedProductSales / TotalSales) * 100;
             }
         }
 
